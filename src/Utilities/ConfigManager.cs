@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using System.IO;
 using DalrirenConfig;
-using DalrirenLog.Implement;
 
 namespace CyviNia.Utilities
 {
@@ -34,7 +33,7 @@ namespace CyviNia.Utilities
             {
                 // The name is resolved against the application base directory, so callers pass a
                 // path relative to it, not an absolute path.
-                diccURL = AppDomain.CurrentDomain.BaseDirectory + "\\" + diccURL;
+                diccURL = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, diccURL);
                 diccionario.Load(diccURL);
             }
             catch (XmlException e)

@@ -3,7 +3,6 @@ using System.IO;
 using System.Reflection;
 using System.Configuration;
 using DalrirenConfig;
-using DalrirenLog.Implement;
 
 
 

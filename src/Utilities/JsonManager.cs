@@ -176,12 +176,12 @@ namespace CyviNia.Utilities
 
                     if (token != null)
                     {
-                        ((JObject)token).Property(name).Replace(JToken.Parse(value));
+                        ((JObject)token).Property(name).Value.Replace(JToken.Parse(value));
                     }
                 }
                 else
                 {
-                    ((JObject)item).Property(name).Replace(JToken.Parse(value));
+                    ((JObject)item).Property(name).Value.Replace(JToken.Parse(value));
                 }
             }
         }
@@ -218,7 +218,7 @@ namespace CyviNia.Utilities
                 else
                 {
                     // The indexer creates the property when it is missing, unlike
-                    // Property(name).Replace, which throws on a missing name.
+                    // Property(name).Value.Replace, which throws on a missing name.
                     item[name] = replacedItem;
                 }   
             }
@@ -297,12 +297,12 @@ namespace CyviNia.Utilities
 
                     if (token != null)
                     {
-                        ((JObject)token).Property(name).Replace(replacedItem);
+                        ((JObject)token).Property(name).Value.Replace(replacedItem);
                     }
                 }
                 else
                 {
-                    ((JObject)item).Property(name).Replace(replacedItem);
+                    ((JObject)item).Property(name).Value.Replace(replacedItem);
                     return;
                 }
             }

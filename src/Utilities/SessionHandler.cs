@@ -1,5 +1,3 @@
-using CyviNia.Enums;
-using CyviNia.Implement;
 using DalrirenEntities.Sessions.Etc;
 using System;
 

@@ -1,0 +1,9 @@
+namespace CyviNia
+{
+    /// <summary>
+    /// Base of the entities answered by the api.
+    /// </summary>
+    public class BLBaseClass
+    {
+    }
+}

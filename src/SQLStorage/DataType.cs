@@ -1,0 +1,11 @@
+namespace CyviNia.SQLStorage
+{
+    /// <summary>
+    /// Part of a document a company connection keeps.
+    /// </summary>
+    public enum DataType
+    {
+        METADATA,
+        CONTENT
+    }
+}
