@@ -1,6 +1,8 @@
 using System;
 using System.Data.SqlClient;
 using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
 using CyviNia.Entities;
 using CyviNia.SQLStorage;
 using CyviNia.Utilities;
@@ -70,7 +72,12 @@ namespace CyviNia.Tests
         [Fact]
         public void StorageOfADocumentTypeIsLoadedOnce()
         {
-            Assert.Equal("DB_Invoices", SqlConnector.getBDDocumentType("FACTURA"));
+            // Many rows keep the load running while a second caller asks for the last type.
+            directory.Server.RunScript("WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 20000) INSERT INTO DocumentTypeStorage (MetaType, DBStorage) SELECT 'Type' || i, 'DB_' || i FROM n;");
+            Task<string> first = Task.Run(() => SqlConnector.getBDDocumentType("FACTURA"));
+            while (DocumentTypeDictionary.getCountStorageType() == 0 && !first.IsCompleted) { }
+            Assert.Equal("DB_20000", SqlConnector.getBDDocumentType("Type20000"));
+            Assert.Equal("DB_Invoices", first.Result);
 
             directory.Execute("INSERT INTO DocumentTypeStorage (MetaType, DBStorage) VALUES (@type, @storage)", "@type", "Nomina", "@storage", "DB_Payroll");
             Assert.Equal("", SqlConnector.getBDDocumentType("Nomina"));
@@ -79,6 +86,14 @@ namespace CyviNia.Tests
         [Fact]
         public void CurrentStorageOfACompany()
         {
+            // Callers on two servers at once each get their own server's answer.
+            using (TdsServer other = new TdsServer(0, Path.Combine(AppContext.BaseDirectory, "Database", "DB_Directory.sql")))
+            {
+                other.RunScript("INSERT INTO DatabaseDirectory (GuidCompany, CurrentStorage) VALUES ('11111111-1111-1111-1111-111111111111', 0);");
+                Task<bool> onOther = Task.Run(() => Enumerable.Range(0, 500).All(i => SqlConnector.getStorageName(DirectoryFixture.SqlCompany, "127.0.0.1," + other.Port, "sa", "standin") == "Lucene"));
+                Assert.True(Enumerable.Range(0, 500).All(i => SqlConnector.getStorageName(DirectoryFixture.SqlCompany, directory.Address, "sa", "standin") == "SQL"));
+                Assert.True(onOther.Result);
+            }
             Assert.Equal("SQL", SqlConnector.getStorageName(DirectoryFixture.SqlCompany, directory.Address, "sa", "standin"));
             Assert.Equal("Lucene", SqlConnector.getStorageName(DirectoryFixture.LuceneCompany, directory.Address, "sa", "standin"));
             Assert.Equal("Lucene", SqlConnector.getStorageName(DirectoryFixture.NullCompany, directory.Address, "sa", "standin"));

@@ -19,6 +19,7 @@ namespace CyviNia.SQLStorage
         static object syncLock = new object();
         static Dictionary<string, string> documentTypeDictionary = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         static object syncLock2 = new object();
+        static volatile bool documentTypesLoaded = false;
 
 
 
@@ -31,19 +32,18 @@ namespace CyviNia.SQLStorage
             }
         } 
         /// <summary>
-        /// The storage table is loaded only once, using double-checked locking on the dictionary
-        /// count. A lookup of an unknown type adds an entry, which also counts as loaded. Any error
-        /// returns "".
+        /// The storage table is loaded only once, using double-checked locking on a flag that is set
+        /// when the load ends, so a lookup waits for a load in progress. Any error returns "".
         /// </summary>
         public static string getBDDocumentType(String typeDocument)
         {
             try
             {
-                if (DocumentTypeDictionary.getCountStorageType() == 0)
+                if (!documentTypesLoaded)
                 {
                     lock (syncLock)
                     {
-                        if (DocumentTypeDictionary.getCountStorageType() == 0)
+                        if (!documentTypesLoaded)
                         {
                             String spName = System.Configuration.ConfigurationManager.AppSettings["spGetStorageByType"];
                             List<IDataParameter> parameters = new List<IDataParameter>();
@@ -62,6 +62,7 @@ namespace CyviNia.SQLStorage
                             {
                                 DocumentTypeDictionary.setStorageType(row["MetaType"].ToString(), row["DBStorage"].ToString());
                             }
+                            documentTypesLoaded = true;
                         }
                     }
                 }
@@ -88,18 +89,24 @@ namespace CyviNia.SQLStorage
                 SqlExecuter exec = SqlExecuter.Instance;
                 parameters.Add(new SqlParameter("@GuidCompany",guidCompany));
 
-                exec.ConfigConnectionString(dbServerName, dbServerUSR, dbServerPWD);
+                // The storage-table load and getConnectionString use the same executer, so the
+                // server is changed and queried under both of their locks.
+                lock (syncLock)
+                lock (syncLock2)
+                {
+                    exec.ConfigConnectionString(dbServerName, dbServerUSR, dbServerPWD);
 
-                ConfigQueryDataSource myDataSource = new ConfigQueryDataSource();
-                myDataSource.DbConnection = exec.CreateConnectionString("DB_Directory");
-                DictionaryMapContext.Instance.ConfigDictionary(myDataSource);
-                if (Convert.ToString(exec.ExecuteStoredProcWithResults(spName, parameters).Rows[0]["Result"]) == "1")
-                {
-                    storageName = "SQL";
-                }
-                else
-                {
-                    storageName = "Lucene";
+                    ConfigQueryDataSource myDataSource = new ConfigQueryDataSource();
+                    myDataSource.DbConnection = exec.CreateConnectionString("DB_Directory");
+                    DictionaryMapContext.Instance.ConfigDictionary(myDataSource);
+                    if (Convert.ToString(exec.ExecuteStoredProcWithResults(spName, parameters).Rows[0]["Result"]) == "1")
+                    {
+                        storageName = "SQL";
+                    }
+                    else
+                    {
+                        storageName = "Lucene";
+                    }
                 }
             }
             catch (Exception ex)

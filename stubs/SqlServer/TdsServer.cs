@@ -83,6 +83,7 @@ namespace SqlServerStandIn
             }
             catch (SocketException) { }
             catch (ObjectDisposedException) { }
+            catch (InvalidOperationException) { }
         }
 
         private void Serve(TcpClient client)
