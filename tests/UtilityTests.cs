@@ -18,6 +18,12 @@ namespace CyviNia.Tests
             public string Name { get; set; }
         }
 
+        public class Row
+        {
+            public int Number { get; set; }
+            public bool Active { get; set; }
+        }
+
         [Fact]
         public void CipUtilityEncodesAndDecodesStringsAndBytes()
         {
@@ -99,6 +105,14 @@ namespace CyviNia.Tests
             Assert.True(reloaded.updateItemValue<Item>("$.items", new Item { Id = "3" }, "", null));
             Assert.True(reloaded.updateJsonFile());
             Assert.Equal("3", (string)JObject.Parse(File.ReadAllText(path))["items"]["Id"]);
+
+            // A condition on a number or a boolean matches the typed property.
+            JsonManager typed = new JsonManager(JObject.Parse("{\"rows\":[{\"Number\":5,\"Active\":true}],\"row\":{\"Number\":7}}"), path);
+            Assert.True(typed.updateItemValue<Row>("$.rows", "6", "Number=5", "Number"));
+            Assert.Equal(6, typed.getItemToObcject<Row>("$.rows", "Number", "6").Number);
+            Assert.Equal(7, typed.getItemToObcject<Row>("$.row", "Number", "7").Number);
+            Assert.True(typed.removeItem<Row>("$.rows", "Active=true"));
+            Assert.Empty(typed.getItemToObcject<Row[]>("$.rows"));
             File.Delete(path);
         }
 

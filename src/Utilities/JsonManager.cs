@@ -3,6 +3,7 @@ using CyviNia.Interface;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 
@@ -112,12 +113,12 @@ namespace CyviNia.Utilities
         }
 
         /// <summary>
-        /// cond must have the form "property=value"; the value is compared as a string against the
-        /// property of each entry deserialized as T.
+        /// cond must have the form "property=value", split at the first "="; the value is compared
+        /// with the property of each entry deserialized as T.
         /// </summary>
         private void updateItemValueFromString<T>(string jpath, string value, string cond, string name)
         {
-            string[] conditions = cond.Split('=');
+            string[] conditions = cond.Split(new char[] { '=' }, 2);
 
             // Split never returns an empty array, so this check never fires; a cond without "="
             // fails at conditions[1] and the exception reaches the caller's catch.
@@ -128,8 +129,8 @@ namespace CyviNia.Utilities
             }   
 
             string propCond = conditions[0];
-            // Kept as a string, so it only matches properties whose value is a string equal to it;
-            // for example "Id=5" does not match an int Id of 5.
+            // Kept as a string; getTokenByProperty compares it with the text of a typed property,
+            // so "Id=5" matches an int Id of 5.
             object valCond = conditions[1];
 
             //si el jpath no es vacio y el nombre viene vacio reemplazo el elemento pero si el item es un Jarray entonces hay que buscar el ojeto correcto a reemplazar
@@ -249,7 +250,7 @@ namespace CyviNia.Utilities
                 throw new Exception("Error parsing object to json");
             }
 
-            string[] conditions = cond.Split('=');
+            string[] conditions = cond.Split(new char[] { '=' }, 2);
             if (conditions.Length == 0)
             {
                 LoggerMessage<JsonManager>.loggerError(MethodBase.GetCurrentMethod().Name, "Las condiciones para obtener el objeto son invalidas", this);
@@ -451,9 +452,10 @@ namespace CyviNia.Utilities
 
             object propValue = getPropValue<object>(obj, property);
 
-            // Object.Equals compares both type and value, so a string condition never matches a
-            // numeric property.
-            if (propValue != null && propValue.Equals(value)) {
+            // A string condition on a property of another type, such as a number or a boolean, is
+            // compared with the property's invariant text, ignoring case.
+            if (propValue != null && (propValue.Equals(value) || (value is string && !(propValue is string) &&
+                string.Equals(Convert.ToString(propValue, CultureInfo.InvariantCulture), (string)value, StringComparison.OrdinalIgnoreCase)))) {
                 return item;
             }
             //Retornamos el null porque no encontramos ninguno
@@ -506,9 +508,8 @@ namespace CyviNia.Utilities
                 }
                 else
                 {
-                   // A non-array token whose property is missing or null makes Equals throw, and
-                   // the catch returns default(T).
-                   return getPropValue<string>(obj.ToObject<T>(), property).Equals(value) ? obj.ToObject<T>() : default(T);
+                   // A non-array token whose property is missing, null or different gives default(T).
+                   return getTokenByProperty<T>(obj, property, value) != null ? obj.ToObject<T>() : default(T);
                 }
             }
             catch(Exception e)
@@ -671,7 +672,7 @@ namespace CyviNia.Utilities
         public bool removeItem<T>(string jpath, string cond, string name = "") {
             try
             {
-                string[] conditions= cond.Split('=');
+                string[] conditions= cond.Split(new char[] { '=' }, 2);
 
                 if (conditions.Length == 0)
                 {
