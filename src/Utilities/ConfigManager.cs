@@ -147,7 +147,7 @@ namespace CyviNia.Utilities
                 if (Directory.Exists("\\cac\\"))
                 {
                     string[] delimiter = { "⌂" };
-                    File.WriteAllLines(@"\\cac\CAC_" + PropertyName + ".txt", ss.Split(delimiter, StringSplitOptions.None));
+                    File.WriteAllLines("\\cac\\CAC_" + PropertyName + ".txt", ss.Split(delimiter, StringSplitOptions.None));
                 }
             }
             catch { }

@@ -67,7 +67,7 @@ namespace CyviNia.Utilities
             catch (Exception ex)
             {
                 DalrirenLog.Logger.WriteError("No se pudo leer el valor: " + keyName, ex);
-                throw ex;
+                throw;
             }
             return requiredValue;
         }

@@ -200,7 +200,8 @@ namespace CyviNia.Utilities
             try
             {
                 //Actualizamos el storage
-                SchemasCompanyData schema = getStorage(guidCompany);
+                // A new object replaces the cached one, so readers never see it half changed.
+                SchemasCompanyData schema = new SchemasCompanyData() { GuidCompany = getStorage(guidCompany).GuidCompany };
                 schema.Ver_DocumentsMetadata = (float)DocumentMetadata;
                 schema.Ver_DocumentsContent = (float)Content;
                 // The Others versions copy the Documents values on purpose: content to content and
