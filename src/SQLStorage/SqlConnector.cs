@@ -18,16 +18,13 @@ namespace CyviNia.SQLStorage
     {        
         static object syncLock = new object();
         static Dictionary<string, string> documentTypeDictionary = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-        static object syncLock2 = new object();
+        static object syncConnection = new object();
         static volatile bool documentTypesLoaded = false;
 
 
 
         public static string getConnectionString(string database) {
-            lock (syncLock2) {
-                string DBServerName = ConfigurationManager.AppSettings["DBServerName"];
-                string DBUserName = ConfigurationManager.AppSettings["DBUserName"];
-                string DBPassword = ConfigurationManager.AppSettings["DBPassword"];
+            lock (syncConnection) {
                 return SqlExecuter.Instance.CreateConnectionString(database);
             }
         } 
@@ -92,7 +89,7 @@ namespace CyviNia.SQLStorage
                 // The storage-table load and getConnectionString use the same executer, so the
                 // server is changed and queried under both of their locks.
                 lock (syncLock)
-                lock (syncLock2)
+                lock (syncConnection)
                 {
                     exec.ConfigConnectionString(dbServerName, dbServerUSR, dbServerPWD);
 
