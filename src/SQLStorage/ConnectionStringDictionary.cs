@@ -14,7 +14,7 @@ namespace CyviNia.SQLStorage
 
         public static void setDBConnection(String guidCompany, DbConnectionString item)
         {
-            listDBConn.AddOrUpdate(guidCompany, item, (k, v) => v = item);
+            listDBConn.AddOrUpdate(guidCompany, item, (k, v) => item);
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace CyviNia.SQLStorage
         public static void setFileUpload(String guidDocument, FileUploadEntity fileUpload)
         {
             String keyGuid = guidDocument.ToLower();
-            listFileUpload.AddOrUpdate(keyGuid, fileUpload, (k, v) => v = fileUpload);
+            listFileUpload.AddOrUpdate(keyGuid, fileUpload, (k, v) => fileUpload);
         }
 
         /// <summary>

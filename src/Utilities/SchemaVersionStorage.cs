@@ -46,9 +46,8 @@ namespace CyviNia.Utilities
         /// <returns>SchemasCompanyData</returns>
         public static SchemasCompanyData getStorage(string indexGuid)
         {
-            // TryGetValue overwrites data with null when the key is missing, so callers get null
-            // and not an empty object.
-            SchemasCompanyData data = new SchemasCompanyData();
+            // TryGetValue leaves data null when the key is missing, so callers get null.
+            SchemasCompanyData data;
             _companiesStorages.TryGetValue(indexGuid, out data);
             LoggerMsg.loggerVerbose(MethodBase.GetCurrentMethod().Name, "Schema recuperado: " + JsonConvert.SerializeObject(data), "SchemaVersionStorage");
             return data;
@@ -56,7 +55,7 @@ namespace CyviNia.Utilities
 
         public static float getStorageVersion(string indexGuid)
         {
-            SchemasCompanyData data = new SchemasCompanyData();
+            SchemasCompanyData data;
             _companiesStorages.TryGetValue(indexGuid, out data);
             // Throws NullReferenceException for an unknown company.
             return data.Ver_DocumentsContent;
@@ -113,8 +112,8 @@ namespace CyviNia.Utilities
             Guid guid1, guid2;
             if (Guid.TryParse(guidOrigin,out guid1) && Guid.TryParse(guidDestiny, out guid2))
             {
-                SchemasCompanyData origin = new SchemasCompanyData();
-                SchemasCompanyData destiny = new SchemasCompanyData();
+                SchemasCompanyData origin;
+                SchemasCompanyData destiny;
                 _companiesStorages.TryGetValue(guidOrigin, out origin);
                 _companiesStorages.TryGetValue(guidDestiny, out destiny);
                 // An unknown company on either side gives false, the same as a version mismatch.

@@ -16,7 +16,7 @@ namespace CyviNia.semaphore
 
         public static void setLockProcess(String key, ProcessEntity item)
         {
-            listProcess.AddOrUpdate(key,item, (k,v) => v = item);
+            listProcess.AddOrUpdate(key,item, (k,v) => item);
         }
 
         /// <summary>
@@ -34,7 +34,7 @@ namespace CyviNia.semaphore
 
         public static bool removeProcess(String key)
         {
-            ProcessEntity processEntity = new ProcessEntity();
+            ProcessEntity processEntity;
             return listProcess.TryRemove(key,out processEntity);
         }
 
@@ -44,9 +44,7 @@ namespace CyviNia.semaphore
         /// </summary>
         public static List<ProcessEntity> getListLock(String guidCompany)
         {
-            List<ProcessEntity> result = new List<ProcessEntity>();
-            List<ProcessEntity> miRetorno = listProcess.Where(x => x.Key.Contains(guidCompany)).Select(j => j.Value).ToList();
-            return miRetorno;
+            return listProcess.Where(x => x.Key.Contains(guidCompany)).Select(j => j.Value).ToList();
         }
     }
 }
