@@ -22,8 +22,8 @@ namespace CyviNia.Utilities
         /// The object must serialize to a JSON object; an array or scalar makes the JObject cast
         /// throw. Nothing is written to disk here.
         /// </summary>
-        public JsonManager(Object T, string jsonFilePath) {
-            jsonObj = (JObject)JToken.FromObject(T);
+        public JsonManager(Object value, string jsonFilePath) {
+            jsonObj = (JObject)JToken.FromObject(value);
             filePath = jsonFilePath;
         }
 
@@ -73,7 +73,6 @@ namespace CyviNia.Utilities
             else
             {
                 jsonObj = new JObject();
-                filePath = jsonFilePath;
             }
         }
 
@@ -101,7 +100,7 @@ namespace CyviNia.Utilities
         /// <summary>
         /// Tells JSON text from a plain string; any parse failure just yields false.
         /// </summary>
-        private bool validStrinJson(string jsonstring) {
+        private bool validStringJson(string jsonstring) {
             bool valid = false;
             try
             {
@@ -330,7 +329,7 @@ namespace CyviNia.Utilities
             
             if (String.IsNullOrWhiteSpace(itempath))
             {
-                if (validStrinJson(itemvalue))
+                if (validStringJson(itemvalue))
                 {
                     // JObject.Add throws if itemname already exists, so this cannot overwrite.
                     jsonObj.Add(itemname, JToken.Parse(itemvalue));
@@ -415,8 +414,7 @@ namespace CyviNia.Utilities
         {
             try
             {
-                var returneItem = (T)src.GetType().GetProperty(propName).GetValue(src, null);
-                return returneItem;
+                return (T)src.GetType().GetProperty(propName).GetValue(src, null);
             }
             catch (Exception e)
             {
@@ -503,8 +501,8 @@ namespace CyviNia.Utilities
                 }
                 else  if(obj is JArray)
                 {
-                    JToken tem = getTokenFromList<T>(obj, property, value);
-                    return tem == null ? default(T) : tem.ToObject<T>();
+                    JToken token = getTokenFromList<T>(obj, property, value);
+                    return token == null ? default(T) : token.ToObject<T>();
                 }
                 else
                 {
