@@ -18,12 +18,12 @@ namespace CyviNia.Utilities
             }
             return retValue;
         }
-        public byte[] encode(byte[] str)
+        public byte[] encode(byte[] data)
         {
             byte[] retValue = null;
             if (cipherManager != null)
             {
-                retValue = cipherManager.Encrypt_ECB(str);
+                retValue = cipherManager.Encrypt_ECB(data);
             }
             return retValue;
         }
@@ -39,12 +39,12 @@ namespace CyviNia.Utilities
             return retValue;
         }
 
-        public byte[] decode(byte[] str)
+        public byte[] decode(byte[] data)
         {
             byte[] retValue = null;
             if (cipherManager != null)
             {
-                retValue = cipherManager.Decrypt_ECB(str);
+                retValue = cipherManager.Decrypt_ECB(data);
             }
 
             return retValue;

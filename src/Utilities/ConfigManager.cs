@@ -140,14 +140,14 @@ namespace CyviNia.Utilities
         /// never make a load fail. Each "⌂" in the text starts a new line, and each call overwrites
         /// the previous file.
         /// </summary>
-        public void m_Debug(string PropertyName, string ss)
+        public void m_Debug(string PropertyName, string message)
         {
             try
             {
                 if (Directory.Exists("\\cac\\"))
                 {
                     string[] delimiter = { "⌂" };
-                    File.WriteAllLines("\\cac\\CAC_" + PropertyName + ".txt", ss.Split(delimiter, StringSplitOptions.None));
+                    File.WriteAllLines("\\cac\\CAC_" + PropertyName + ".txt", message.Split(delimiter, StringSplitOptions.None));
                 }
             }
             catch { }

@@ -15,7 +15,7 @@ namespace CyviNia.Utilities
             ObSession CurrentSession = new ObSession();
             try
             {
-                if (session.GetType().Name == (typeof(ObSession)).Name)
+                if (session.GetType().Name == typeof(ObSession).Name)
                 {
                     CurrentSession = (ObSession)session;                    
                 }
