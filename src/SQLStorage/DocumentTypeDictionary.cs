@@ -17,8 +17,7 @@ namespace CyviNia.SQLStorage
         }
 
         /// <summary>
-        /// An unknown type is stored with "" and returns "". Lookups therefore grow Count, which is
-        /// also used as the "already loaded" check.
+        /// An unknown type is stored with "" and returns "", so lookups grow Count.
         /// </summary>
         public static String getStorageType(String documentType)
         {
